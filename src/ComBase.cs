@@ -367,6 +367,19 @@ namespace IxteNix
         }
 
         /// <summary>
+        /// 按条件返回第一条（查询标记为可缓存），无则返回 null
+        /// </summary>
+        /// <param name="criterion"></param>
+        /// <returns></returns>
+        public static T FindOneAndCache(ICriterion criterion)
+        {
+            using (ISession session = ActiveRecordMediator.GetSessionFactoryHolder().CreateSession(typeof(T)))
+            {
+                return session.CreateCriteria(typeof(T)).Add(criterion).SetCacheable(true).SetMaxResults(1).UniqueResult<T>();
+            }
+        }
+
+        /// <summary>
         /// 执行有返回数据
         /// </summary>
         /// <param name="sql"></param>
@@ -380,7 +393,7 @@ namespace IxteNix
                 cmd.CommandText = sql;
                 if (session.Transaction.IsActive)
                 {
-                    session.Transaction.Enlist(cmd);
+                    session.Transaction.Enlist(cmd as System.Data.Common.DbCommand);
                 }
                 SqlDataAdapter aApt = new SqlDataAdapter(cmd as SqlCommand);
                 DataSet ds = new DataSet();
@@ -402,7 +415,7 @@ namespace IxteNix
                 cmd.CommandText = sql;
                 if (session.Transaction.IsActive)
                 {
-                    session.Transaction.Enlist(cmd);
+                    session.Transaction.Enlist(cmd as System.Data.Common.DbCommand);
                 }
                 return cmd.ExecuteNonQuery();
             }
@@ -432,7 +445,7 @@ namespace IxteNix
                 cmd.CommandText = sql;
                 if (session.Transaction.IsActive)
                 {
-                    session.Transaction.Enlist(cmd);
+                    session.Transaction.Enlist(cmd as System.Data.Common.DbCommand);
                 }
                 SqlDataAdapter aApt = new SqlDataAdapter(cmd as SqlCommand);
                 DataSet ds = new DataSet();
@@ -458,7 +471,7 @@ namespace IxteNix
                 cmd.CommandText = sql;
                 if (session.Transaction.IsActive)
                 {
-                    session.Transaction.Enlist(cmd);
+                    session.Transaction.Enlist(cmd as System.Data.Common.DbCommand);
                 }
                 return cmd.ExecuteNonQuery();
             }
@@ -478,7 +491,7 @@ namespace IxteNix
                 cmd.CommandText = sql;
                 if (session.Transaction.IsActive)
                 {
-                    session.Transaction.Enlist(cmd);
+                    session.Transaction.Enlist(cmd as System.Data.Common.DbCommand);
                 }
                 return cmd.ExecuteScalar();
             }
@@ -497,7 +510,7 @@ namespace IxteNix
                 }
                 if (session.Transaction.IsActive)
                 {
-                    session.Transaction.Enlist(cmd);
+                    session.Transaction.Enlist(cmd as System.Data.Common.DbCommand);
                 }
                 return cmd.ExecuteScalar();
             }
