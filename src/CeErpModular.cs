@@ -23,7 +23,7 @@ namespace IxteNix
 		/// 模块访问地址
 		/// </summary>
 		[Property]
-        virtual public string Url
+        override public string Url
         {
             get { return _url; }
             set { _url = value; }
@@ -38,7 +38,7 @@ namespace IxteNix
         /// 非跟节点则是 aCommon表code为fs_moldular_root 下的子节点
 		/// </summary>
 		[Property]
-        virtual public string Tag
+        override public string Tag
         {
             get { return _tag; }
             set { _tag = value; }
@@ -50,7 +50,7 @@ namespace IxteNix
 		/// 模块节点 操作菜单 =1菜单作用 =0菜单作用
 		/// </summary>
 		[Property]
-        virtual public bool isOperate
+        override public bool isOperate
         {
             get { return _isOperate; }
             set { _isOperate = value; }

@@ -63,13 +63,13 @@ namespace IxteNix
         public string titleName;
         public string tableName;
         public string _url = "";
-        public string Url
+        public virtual string Url
         {
             get { return _url; }
             set { _url = value; }
         }
         public string _tag = "";
-        public string Tag
+        public virtual string Tag
         {
             get { return _tag; }
             set { _tag = value; }
@@ -96,7 +96,7 @@ namespace IxteNix
 
 
         public bool _isOperate = false;
-        public bool isOperate
+        public virtual bool isOperate
         {
             get { return _isOperate; }
             set { _isOperate = value; }

@@ -24,6 +24,10 @@ namespace IxteNix
         private string _openid = "";
         private string _unionid = "";
         private string _loginIP = "";
+        private string _userName = "";
+        private string _email = "";
+        private string _passWord = "";
+        private string _ticket = "";
         public SUser() { }
         #endregion
 
@@ -131,6 +135,34 @@ namespace IxteNix
         [Property]
         public DateTime? AddTime { get; set; }
 
+        [Property]
+        public string UserName
+        {
+            get { return _userName; }
+            set { _userName = value; }
+        }
+
+        [Property]
+        public string Email
+        {
+            get { return _email; }
+            set { _email = value; }
+        }
+
+        [Property]
+        public string PassWord
+        {
+            get { return _passWord; }
+            set { _passWord = value; }
+        }
+
+        [Property]
+        public string Ticket
+        {
+            get { return _ticket; }
+            set { _ticket = value; }
+        }
+
 
 
 
@@ -185,6 +217,7 @@ namespace IxteNix
         public static void UserSave(SUser user, bool isFeed, string ip, string ticket)
         {
             user.LoginIP = ip;
+            user.Ticket = ticket;
             user.Create();
         }
 
@@ -441,6 +474,7 @@ namespace IxteNix
             if(user==null)//登录失败返回
                 return null;
             user.LoginIP = ip;
+            user.Ticket = ticket;
              user.Update();
             return user;
         }

@@ -22,19 +22,19 @@ namespace IxteNix
 
         #region 属性
         [Property]
-        public string Url
+        public override string Url
         {
             get { return _url; }
             set { _url = value; }
         }
         [Property]
-        public string Tag
+        public override string Tag
         {
             get { return _tag; }
             set { _tag = value; }
         }
         [Property]
-        public bool isOperate
+        public override bool isOperate
         {
             get { return _isOperate; }
             set { _isOperate = value; }
