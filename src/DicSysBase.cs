@@ -171,7 +171,7 @@ namespace IxteNix
             StringBuilder sbSql = new StringBuilder();
             for (int i = st; i < st+et; i++)
             {
-                sbSql.AppendFormat("insert into {0}(parentid,name,sort,pemShop)values({1},'{2}',{3}) ;", table, parentId, (prev +(i<10? "0"+i.ToString():i.ToString())).Replace("'", "''"),i);
+                sbSql.AppendFormat("insert into {0}(parentid,name,sort)values({1},'{2}',{3}) ;", table, parentId, (prev +(i<10? "0"+i.ToString():i.ToString())).Replace("'", "''"),i);
             }
             TransExecuteNonQuery(sbSql.ToString());
         }

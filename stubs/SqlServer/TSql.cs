@@ -306,7 +306,7 @@ namespace SqlServerStandIn
             var sb = new StringBuilder();
             foreach (Tok x in t)
             {
-                if (sb.Length > 0 && x.Space) sb.Append(' ');
+                if (sb.Length > 0 && (x.Space || (Glued(sb[sb.Length - 1]) && Glued(x.Text[0])))) sb.Append(' ');
                 sb.Append(x.Text);
             }
             return sb.ToString();
@@ -344,6 +344,8 @@ namespace SqlServerStandIn
             if (TextFunctions.Contains(t[name].Text)) return true;
             return t[name].Upper == "CAST" && t[close - 1].Upper == "TEXT";
         }
+
+        private static bool Glued(char c) => char.IsLetterOrDigit(c) || c == '_' || c == '@' || c == '\'' || c == ']' || c == '[';
 
         private static bool IsText(Tok x, Dictionary<string, object> variables)
         {
