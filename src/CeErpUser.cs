@@ -312,7 +312,7 @@ namespace IxteNix
         {
             StringBuilder str = new StringBuilder();
             str.AppendFormat("select OnDuty from view_ErpUser where id = {0};", id);
-            return ExecuteNonQuery(str.ToString());
+            return Convert.ToInt32(ExecuteScalar(str.ToString()));
         }
 
         private static string SqlEscape(string value)
