@@ -82,10 +82,8 @@ namespace IxteNix
         public void Update(bool isOpenIpWiteList, string ipWiteList, string remark)
         {
             // The target row is always the one with id "1", whatever this instance holds. Only
-            // three fields are set, so the rest are written as the defaults this new object
-            // carries.
-            SiteInfo info = new SiteInfo();
-            info.id = "1";
+            // three fields are set; the rest keep the values stored in that row.
+            SiteInfo info = GetSiteInfoById("1");
             info.open_ip_white_list = isOpenIpWiteList ? 1 : 0;
             info.ip_white_list = ipWiteList;
             info.remark = remark;
