@@ -137,9 +137,8 @@ namespace IxteNix
         {
 
             StringBuilder strSql = new StringBuilder();
-            // This statement filters on a column named id while the mapped key is stay_id; check
-            // the table before relying on it. Non-integer input throws before execution.
-            strSql.AppendFormat(@"delete from CE_ErpStayGoods where id=" + Convert.ToInt32(id));
+            // Non-integer input throws before execution.
+            strSql.AppendFormat(@"delete from CE_ErpStayGoods where stay_id=" + Convert.ToInt32(id));
             ExecuteNonQuery(strSql.ToString());
         }
 

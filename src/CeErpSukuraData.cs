@@ -58,6 +58,7 @@ namespace IxteNix
             CeErpSukuraData info = new CeErpSukuraData();
             info.tid = tid;
             info.type = type;
+            info.Create();
         }
         public static void Del(string id)
         {

@@ -1107,8 +1107,8 @@ namespace IxteNix
 
         public static CeErpTradeCell Get(int id)
         {
-            // Searches by the "id" property, while the mapped property on this class is ID.
-            return FindFirst(Expression.Eq("id", id));
+            // Searches by the mapped ID property; "id" would mean the identifier, ctid.
+            return FindFirst(Expression.Eq("ID", id));
         }
 
         /// <summary>

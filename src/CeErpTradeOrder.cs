@@ -239,7 +239,7 @@ namespace IxteNix
         public static void Del(object id)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.AppendFormat("delete from CE_ErpTradeOrder where id='{0}'", SqlEscape(id == null ? null : id.ToString()));
+            strSql.AppendFormat("delete from CE_ErpTradeOrder where oid='{0}'", SqlEscape(id == null ? null : id.ToString()));
             CeErpTradeOrder.ExecuteNonQuery(strSql.ToString());
         }
 

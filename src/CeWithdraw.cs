@@ -61,7 +61,7 @@ namespace IxteNix
 			StringBuilder strSql = new StringBuilder();
 
 			strSql.AppendFormat(
-				@"delete from CE_Withdraw where id={0}", key);
+				@"delete from CE_Withdraw where tid='{0}'", key);
 			ExecuteNonQuery(strSql.ToString());
 		}
 
@@ -74,11 +74,10 @@ namespace IxteNix
 
         public static CeWithdraw GetByTidAndStatus(string tid,int status)
         {
-            // Status is compared as its string form, for example 2 becomes "2"; both tid and
-            // status must match.
-            Dictionary<string, string> dir = new Dictionary<string, string>();
+            // Both tid and status must match; status goes in as the int its property maps.
+            Dictionary<string, object> dir = new Dictionary<string, object>();
             dir.Add("tid", tid);
-            dir.Add("status", status.ToString());
+            dir.Add("status", status);
             return FindOneAndCache(
                 Expression.AllEq(dir)
                 );
