@@ -358,13 +358,16 @@ namespace IxteNix
             if (DesignerBill == null) { return; }
 
             // If no price row exists for this product and paper type, nothing is written.
-            if (CeErpProductPrice.GetByPType(pid, paperType) == null)
+            var ProductPrice = CeErpProductPrice.GetByPType(pid, paperType);
+            if (ProductPrice == null)
             {
                 return;
             }
+            designPrice = ProductPrice.designPrice;
+            modifyPrice = ProductPrice.modifyPrice;
             realPrice = designPrice * DesignerBill.designNum + modifyPrice * DesignerBill.modifyNum;
             StringBuilder strSqlPrice = new StringBuilder();
-            strSqlPrice.AppendFormat("update CE_ErpDesginerBill set realPrice = " + realPrice.ToString() + " where tid = '" + tid.Replace("'", "''") + "'");
+            strSqlPrice.AppendFormat("update CE_ErpDesignerBill set realPrice = " + realPrice.ToString() + " where tid = '" + tid.Replace("'", "''") + "'");
             ExecuteNonQuery(strSqlPrice.ToString());
         }
         #endregion

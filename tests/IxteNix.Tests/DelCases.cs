@@ -35,6 +35,8 @@ namespace IxteNix.Tests
             PropertyInfo key = type.GetProperties().Single(p => p.GetCustomAttribute<PrimaryKeyAttribute>(true) != null);
             foreach (PropertyInfo p in new[] { key, type.GetProperty(byProperty) })
                 if (p.PropertyType == typeof(string)) p.SetValue(entity, (++counter).ToString());
+            foreach (PropertyInfo p in type.GetProperties().Where(p => p.PropertyType == typeof(DateTime)))
+                p.SetValue(entity, DateTime.Today);
             entity.Create();
             return Find(type, key, key.GetValue(entity));
         }
