@@ -5,9 +5,9 @@ namespace Castle.ActiveRecord
 {
     public enum PrimaryKeyType { Native, Identity, Assigned }
 
-    public enum CascadeEnum { None, All, SaveUpdate, Delete }
+    public enum CascadeEnum { None }
 
-    public enum NotFoundBehaviour { Default, Exception, Ignore }
+    public enum NotFoundBehaviour { Ignore }
 
     /// <summary>Marks a class as stored in the table.</summary>
     [AttributeUsage(AttributeTargets.Class)]

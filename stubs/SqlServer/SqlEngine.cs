@@ -326,7 +326,7 @@ namespace SqlServerStandIn
             byte done = ctx.InProc ? (byte)0xFF : (byte)0xFD;
             using (var cmd = Command(tokens, ctx))
             {
-                if (first == "SELECT" || first == "WITH")
+                if (first == "SELECT")
                 {
                     using (var reader = cmd.ExecuteReader())
                     {

@@ -92,7 +92,7 @@ namespace SqlServerStandIn
     {
         private static readonly HashSet<string> Starts = new HashSet<string>
         {
-            "SELECT", "INSERT", "UPDATE", "DELETE", "DECLARE", "SET", "IF", "BEGIN", "END", "ELSE", "RETURN", "CREATE", "EXEC", "EXECUTE", "PRINT", "WHILE", "WITH",
+            "SELECT", "INSERT", "UPDATE", "DELETE", "DECLARE", "SET", "IF", "BEGIN", "END", "ELSE", "RETURN", "CREATE",
         };
         private readonly List<Tok> t;
         private int pos;
@@ -222,7 +222,7 @@ namespace SqlServerStandIn
                     if (u == "CASE") cases++;
                     else if (u == "END" && cases > 0) cases--;
                     else if (u == "ELSE" && cases > 0) { }
-                    else if (u == "SELECT" && (first == "INSERT" || first == "WITH" || prev == "UNION" || prev == "ALL" || prev == "EXCEPT" || prev == "INTERSECT")) { }
+                    else if (u == "SELECT" && (first == "INSERT" || prev == "UNION" || prev == "ALL" || prev == "EXCEPT" || prev == "INTERSECT")) { }
                     else if (u == "SET" && first == "UPDATE" && !setSeen) setSeen = true;
                     else if ((u == "UPDATE" || u == "DELETE" || u == "INSERT") && first == "CREATE") { }
                     else if (Starts.Contains(u)) break;
