@@ -87,11 +87,10 @@ namespace SqlServerStandIn
         {
             switch (type)
             {
-                case 0x26: case 0x38: case 0x30: case 0x34: return length == 8 ? ColumnType.BigInt : ColumnType.Int;
-                case 0x7F: return ColumnType.BigInt;
-                case 0x68: case 0x32: return ColumnType.Bit;
-                case 0x6D: case 0x3E: case 0x6A: case 0x6C: case 0x6E: return ColumnType.Float;
-                case 0x6F: case 0x3D: case 0x2A: case 0x28: return ColumnType.DateTime;
+                case 0x26: return length == 8 ? ColumnType.BigInt : ColumnType.Int;
+                case 0x68: return ColumnType.Bit;
+                case 0x6D: return ColumnType.Float;
+                case 0x2A: return ColumnType.DateTime;
                 default: return ColumnType.Text;
             }
         }

@@ -92,17 +92,31 @@ namespace SqlServerStandIn
                 if (message == null) return;
                 if ((status & 0x08) != 0 || (status & 0x10) != 0) session.Reset();
                 var w = new TokenWriter();
-                switch (type)
+                try
                 {
-                    case PreLogin: WritePreLogin(w); break;
-                    case Login7: WriteLogin(w); break;
-                    case SqlBatch: Batch(message, w); break;
-                    case Rpc: RpcCall(message, w); break;
-                    case TransMgr: Transaction(message, w); break;
-                    case Attention: w.Done(0xFD, 0x0020, 0, 0); break;
-                    default: w.Error("Unsupported TDS message type " + type); w.Done(0xFD, 0x0002, 0, 0); break;
+                    Handle(type, message, w);
+                }
+                catch (Exception e) when (!(e is IOException))
+                {
+                    w = new TokenWriter();
+                    w.Error(e.Message);
+                    w.Done(type == Rpc ? (byte)0xFE : (byte)0xFD, 0x0002, 0, 0);
                 }
                 Send(w.ToArray());
+            }
+        }
+
+        private void Handle(byte type, byte[] message, TokenWriter w)
+        {
+            switch (type)
+            {
+                case PreLogin: WritePreLogin(w); break;
+                case Login7: WriteLogin(w); break;
+                case SqlBatch: Batch(message, w); break;
+                case Rpc: RpcCall(message, w); break;
+                case TransMgr: Transaction(message, w); break;
+                case Attention: w.Done(0xFD, 0x0020, 0, 0); break;
+                default: throw new NotSupportedException("TDS message type " + type);
             }
         }
 
@@ -334,34 +348,21 @@ namespace SqlServerStandIn
             p.Type = Byte();
             switch (p.Type)
             {
-                case 0x26: case 0x68: case 0x6D: case 0x6F: case 0x6E: case 0x24: case 0x6C: case 0x6A:
+                case 0x26: case 0x68: case 0x6D:
                     p.MaxLength = Byte();
-                    byte precisionScale = 0;
-                    if (p.Type == 0x6C || p.Type == 0x6A) { Byte(); precisionScale = Byte(); }
-                    p.Scale = precisionScale;
-                    p.Value = FixedValue(p.Type, Byte(), p.Scale);
-                    break;
-                case 0x30: p.Value = (int)Byte(); break;
-                case 0x34: p.Value = (int)BitConverter.ToInt16(Bytes(2), 0); break;
-                case 0x38: p.Value = Int(); break;
-                case 0x7F: p.Value = BitConverter.ToInt64(Bytes(8), 0); break;
-                case 0x32: p.Value = Byte() != 0; break;
-                case 0x3E: p.Value = BitConverter.ToDouble(Bytes(8), 0); break;
-                case 0x3D: p.Value = FixedValue(0x6F, 8, 0); break;
-                case 0x28:
-                    p.Value = FixedValue(0x28, Byte(), 0);
+                    p.Value = FixedValue(p.Type, Byte(), 0);
                     break;
                 case 0x2A:
                     p.Scale = Byte();
                     p.Value = FixedValue(0x2A, Byte(), p.Scale);
                     break;
-                case 0xE7: case 0xA7: case 0xEF: case 0xAF: case 0xA5: case 0xAD:
+                case 0xE7: case 0xA7:
                     p.MaxLength = UShort();
-                    if (p.Type != 0xA5 && p.Type != 0xAD) Bytes(5);
+                    Bytes(5);
                     byte[] raw = p.MaxLength == 0xFFFF ? Plp() : ShortLen();
                     p.Value = raw == null ? null : Text(p.Type, raw);
                     break;
-                case 0x63: case 0x23:
+                case 0x63:
                     Int();
                     Bytes(5);
                     int length = Int();
@@ -375,8 +376,7 @@ namespace SqlServerStandIn
 
         private static object Text(byte type, byte[] raw)
         {
-            if (type == 0xA5 || type == 0xAD) return raw;
-            return type == 0xE7 || type == 0xEF || type == 0x63 ? Encoding.Unicode.GetString(raw) : Encoding.Latin1.GetString(raw);
+            return type == 0xA7 ? Encoding.Latin1.GetString(raw) : Encoding.Unicode.GetString(raw);
         }
 
         private byte[] ShortLen()
@@ -408,17 +408,6 @@ namespace SqlServerStandIn
                     return length == 1 ? b[0] : length == 2 ? BitConverter.ToInt16(b, 0) : length == 4 ? BitConverter.ToInt32(b, 0) : (object)BitConverter.ToInt64(b, 0);
                 case 0x68: return b[0] != 0;
                 case 0x6D: return length == 4 ? BitConverter.ToSingle(b, 0) : BitConverter.ToDouble(b, 0);
-                case 0x6E:
-                    return length == 4 ? BitConverter.ToInt32(b, 0) / 10000.0
-                        : (((long)BitConverter.ToInt32(b, 0) << 32) | BitConverter.ToUInt32(b, 4)) / 10000.0;
-                case 0x24: return new Guid(b).ToString();
-                case 0x6A: case 0x6C:
-                    return Decimal(b, scale);
-                case 0x6F:
-                    if (length == 4)
-                        return new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(b, 0)).AddMinutes(BitConverter.ToUInt16(b, 2));
-                    return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(b, 0)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(b, 4) * 10 / 3.0));
-                case 0x28: return Date(b, 0);
                 case 0x2A:
                     int timeLength = length - 3;
                     ulong ticks = 0;
@@ -427,13 +416,6 @@ namespace SqlServerStandIn
                     return Date(b, timeLength).AddTicks((long)ticks);
             }
             throw new NotSupportedException();
-        }
-
-        private static double Decimal(byte[] b, byte scale)
-        {
-            var magnitude = new System.Numerics.BigInteger(new ReadOnlySpan<byte>(b, 1, b.Length - 1), isUnsigned: true);
-            double value = (double)magnitude / Math.Pow(10, scale);
-            return b[0] == 0 ? -value : value;
         }
 
         private static DateTime Date(byte[] b, int offset)
