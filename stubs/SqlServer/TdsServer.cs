@@ -509,11 +509,11 @@ namespace SqlServerStandIn
             UShort(0x0001);
             switch (p.Type)
             {
-                case 0xE7: case 0xA7: case 0xEF: case 0xAF:
+                case 0xE7: case 0xA7:
                     Byte(p.Type);
                     UShort(p.MaxLength);
                     Bytes(Collation);
-                    bool unicode = p.Type == 0xE7 || p.Type == 0xEF;
+                    bool unicode = p.Type == 0xE7;
                     string text = value == null ? null : SqlEngine.ToText(value);
                     if (text != null && p.MaxLength != 0xFFFF && text.Length * (unicode ? 2 : 1) > p.MaxLength)
                         text = text.Substring(0, p.MaxLength / (unicode ? 2 : 1));
