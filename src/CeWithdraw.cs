@@ -61,7 +61,7 @@ namespace IxteNix
 			StringBuilder strSql = new StringBuilder();
 
 			strSql.AppendFormat(
-				@"delete from CE_Withdraw where tid='{0}'", key);
+				@"delete from CE_Withdraw where tid='{0}'", id);
 			ExecuteNonQuery(strSql.ToString());
 		}
 

@@ -223,7 +223,7 @@ CREATE TABLE CE_ErpModular (
     Name nvarchar(max) NULL,
     Code nvarchar(max) NULL,
     OldOrder bit NOT NULL DEFAULT 0,
-    Path nvarchar(max) NULL,
+    Path nvarchar(max) NULL DEFAULT '',
     Sort int NOT NULL DEFAULT 0,
     IsDel bit NOT NULL DEFAULT 0,
     Memo nvarchar(max) NULL,
@@ -258,7 +258,7 @@ CREATE TABLE CE_ErpOpt (
     Name nvarchar(max) NULL,
     Code nvarchar(max) NULL,
     OldOrder bit NOT NULL DEFAULT 0,
-    Path nvarchar(max) NULL,
+    Path nvarchar(max) NULL DEFAULT '',
     Sort int NOT NULL DEFAULT 0,
     IsDel bit NOT NULL DEFAULT 0,
     Memo nvarchar(max) NULL
@@ -278,7 +278,7 @@ CREATE TABLE CE_ErpOrganization (
     Name nvarchar(max) NULL,
     Code nvarchar(max) NULL,
     OldOrder bit NOT NULL DEFAULT 0,
-    Path nvarchar(max) NULL,
+    Path nvarchar(max) NULL DEFAULT '',
     Sort int NOT NULL DEFAULT 0,
     IsDel bit NOT NULL DEFAULT 0,
     Memo nvarchar(max) NULL
@@ -346,7 +346,7 @@ CREATE TABLE CE_ErpPrintModel (
     Name nvarchar(max) NULL,
     Code nvarchar(max) NULL,
     OldOrder bit NOT NULL DEFAULT 0,
-    Path nvarchar(max) NULL,
+    Path nvarchar(max) NULL DEFAULT '',
     Sort int NOT NULL DEFAULT 0,
     IsDel bit NOT NULL DEFAULT 0,
     Memo nvarchar(max) NULL
@@ -1052,7 +1052,7 @@ CREATE TABLE S_ConcealType (
     Name nvarchar(max) NULL,
     Code nvarchar(max) NULL,
     OldOrder bit NOT NULL DEFAULT 0,
-    Path nvarchar(max) NULL,
+    Path nvarchar(max) NULL DEFAULT '',
     Sort int NOT NULL DEFAULT 0,
     IsDel bit NOT NULL DEFAULT 0,
     Memo nvarchar(max) NULL
@@ -1114,7 +1114,7 @@ CREATE TABLE X_Modular (
     Name nvarchar(max) NULL,
     Code nvarchar(max) NULL,
     OldOrder bit NOT NULL DEFAULT 0,
-    Path nvarchar(max) NULL,
+    Path nvarchar(max) NULL DEFAULT '',
     Sort int NOT NULL DEFAULT 0,
     IsDel bit NOT NULL DEFAULT 0,
     Memo nvarchar(max) NULL,

@@ -32,7 +32,6 @@ namespace SqlServerStandIn
             c.CreateCollation("DTCMP", CompareDates);
             c.CreateFunction("getdate", () => SqlEngine.ToText(DateTime.Now), false);
             c.CreateFunction("tsql_right", (string s, long n) => s == null ? null : s.Length <= n ? s : s.Substring(s.Length - (int)n));
-            c.CreateFunction("tsql_left", (string s, long n) => s == null ? null : s.Length <= n ? s : s.Substring(0, (int)n));
             c.CreateFunction("replicate", (string s, long n) => s == null ? null : string.Concat(Enumerable.Repeat(s, (int)Math.Max(0, n))));
             return c;
         }
@@ -80,18 +79,6 @@ namespace SqlServerStandIn
                 case float f: return f.ToString("R", CultureInfo.InvariantCulture);
                 case byte[] bytes: return "0x" + Convert.ToHexString(bytes);
                 default: return Convert.ToString(value, CultureInfo.InvariantCulture);
-            }
-        }
-
-        internal static ColumnType TypeOfParameter(byte type, int length)
-        {
-            switch (type)
-            {
-                case 0x26: return length == 8 ? ColumnType.BigInt : ColumnType.Int;
-                case 0x68: return ColumnType.Bit;
-                case 0x6D: return ColumnType.Float;
-                case 0x2A: return ColumnType.DateTime;
-                default: return ColumnType.Text;
             }
         }
     }
@@ -155,7 +142,7 @@ namespace SqlServerStandIn
                 {
                     var parser = new Parser(Lexer.Tokenize(sql));
                     foreach (Stmt s in parser.ParseAll())
-                        if (!Exec(s, ctx)) break;
+                        Exec(s, ctx);
                     CopyBack(ctx.Variables, variables);
                     return true;
                 }
@@ -168,9 +155,8 @@ namespace SqlServerStandIn
         }
 
         /// <summary>Runs a stored procedure by name with the RPC's parameters; OUTPUT values are left in variables.</summary>
-        public bool ExecuteProcedure(string name, List<RpcParameter> parameters, Dictionary<string, object> variables, TokenWriter w, out int status)
+        public bool ExecuteProcedure(string name, List<RpcParameter> parameters, Dictionary<string, object> variables, TokenWriter w)
         {
-            status = 0;
             lock (engine.Gate)
             {
                 try
@@ -188,8 +174,7 @@ namespace SqlServerStandIn
                         ctx.Variables[pname] = parameters[i].Value;
                     }
                     foreach (Stmt s in proc.Body)
-                        if (!Exec(s, ctx)) break;
-                    status = ctx.ReturnStatus;
+                        Exec(s, ctx);
                     CopyBack(ctx.Variables, variables);
                     return true;
                 }
@@ -226,42 +211,38 @@ namespace SqlServerStandIn
             public Dictionary<string, object> Variables;
             public TokenWriter Writer;
             public bool InProc;
-            public int ReturnStatus;
         }
 
-        /// <summary>Runs one statement; false once RETURN is reached.</summary>
-        private bool Exec(Stmt s, Context ctx)
+        /// <summary>Runs one statement.</summary>
+        private void Exec(Stmt s, Context ctx)
         {
             switch (s)
             {
                 case BlockStmt b:
                     foreach (Stmt inner in b.Body)
-                        if (!Exec(inner, ctx)) return false;
-                    return true;
+                        Exec(inner, ctx);
+                    break;
                 case IfStmt i:
                     var test = new List<Tok> { Tok.W("CASE"), Tok.W("WHEN") };
                     test.AddRange(i.Condition);
                     test.AddRange(new[] { Tok.W("THEN"), new Tok(TokKind.Num, "1"), Tok.W("ELSE"), new Tok(TokKind.Num, "0"), Tok.W("END") });
-                    if (Convert.ToInt64(Scalar(test, ctx)) == 1) return Exec(i.Then, ctx);
-                    return i.Else == null || Exec(i.Else, ctx);
+                    if (Convert.ToInt64(Scalar(test, ctx)) == 1) Exec(i.Then, ctx);
+                    else if (i.Else != null) Exec(i.Else, ctx);
+                    break;
                 case DeclareStmt d:
                     foreach (var v in d.Variables)
                         ctx.Variables[v.Name] = v.Init == null ? null : Scalar(v.Init, ctx);
-                    return true;
+                    break;
                 case SetStmt set:
                     ctx.Variables[set.Variable] = Scalar(set.Expression, ctx);
-                    return true;
-                case ReturnStmt r:
-                    if (r.Expression.Count > 0) ctx.ReturnStatus = Convert.ToInt32(Scalar(r.Expression, ctx));
-                    return false;
+                    break;
                 case CreateProcStmt p:
                     engine.Procedures[p.Procedure.Name] = p.Procedure;
-                    return true;
+                    break;
                 case SqlStmt q:
                     ExecSql(q.Tokens, ctx);
-                    return true;
+                    break;
             }
-            return true;
         }
 
         private object Scalar(List<Tok> expression, Context ctx)

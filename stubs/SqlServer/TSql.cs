@@ -1,5 +1,5 @@
 // Stand-in for Microsoft SQL Server, which can't be had here: the T-SQL lexer, the parser of the
-// statements the stand-in runs itself (DECLARE, SET, IF, BEGIN/END, RETURN, CREATE PROCEDURE), and the
+// statements the stand-in runs itself (DECLARE, SET, IF, BEGIN/END, CREATE PROCEDURE), and the
 // rewriting of each other statement into SQLite's dialect.
 using System;
 using System.Collections.Generic;
@@ -46,7 +46,6 @@ namespace SqlServerStandIn
                     t = new Tok(TokKind.Str, sql.Substring(s, Math.Min(i, n) - s));
                 }
                 else if (c == '[') { i = sql.IndexOf(']', i) + 1; t = new Tok(TokKind.Word, sql.Substring(start, i - start)); }
-                else if (c == '"') { i = sql.IndexOf('"', i + 1) + 1; t = new Tok(TokKind.Word, sql.Substring(start, i - start)); }
                 else if (c == '@')
                 {
                     i++;
@@ -84,7 +83,6 @@ namespace SqlServerStandIn
     internal sealed class IfStmt : Stmt { public List<Tok> Condition; public Stmt Then, Else; }
     internal sealed class DeclareStmt : Stmt { public List<(string Name, List<Tok> Init)> Variables = new List<(string, List<Tok>)>(); }
     internal sealed class SetStmt : Stmt { public string Variable; public List<Tok> Expression; }
-    internal sealed class ReturnStmt : Stmt { public List<Tok> Expression; }
     internal sealed class CreateProcStmt : Stmt { public Procedure Procedure; }
 
     /// <summary>Splits a batch into statements, as SQL Server does without semicolons.</summary>
@@ -92,7 +90,7 @@ namespace SqlServerStandIn
     {
         private static readonly HashSet<string> Starts = new HashSet<string>
         {
-            "SELECT", "INSERT", "UPDATE", "DELETE", "DECLARE", "SET", "IF", "BEGIN", "END", "ELSE", "RETURN", "CREATE",
+            "SELECT", "INSERT", "UPDATE", "DELETE", "DECLARE", "SET", "IF", "BEGIN", "END", "ELSE", "CREATE",
         };
         private readonly List<Tok> t;
         private int pos;
@@ -117,7 +115,7 @@ namespace SqlServerStandIn
         {
             while (More && t[pos].Text == ";") pos++;
             string k = Peek;
-            if (k == "BEGIN" && !(pos + 1 < t.Count && (t[pos + 1].Upper == "TRAN" || t[pos + 1].Upper == "TRANSACTION")))
+            if (k == "BEGIN")
             {
                 pos++;
                 var block = new BlockStmt();
@@ -132,7 +130,7 @@ namespace SqlServerStandIn
             if (k == "IF")
             {
                 pos++;
-                var s = new IfStmt { Condition = Until(true) };
+                var s = new IfStmt { Condition = Until() };
                 s.Then = Statement();
                 int save = pos;
                 while (More && t[pos].Text == ";") pos++;
@@ -144,7 +142,7 @@ namespace SqlServerStandIn
             {
                 pos++;
                 var d = new DeclareStmt();
-                foreach (var part in SplitTop(Until(false)))
+                foreach (var part in SplitTop(Until()))
                 {
                     int eq = part.FindIndex(x => x.Text == "=");
                     d.Variables.Add((part[0].Text.Substring(1), eq < 0 ? null : part.Skip(eq + 1).ToList()));
@@ -158,12 +156,11 @@ namespace SqlServerStandIn
                 {
                     string v = t[pos].Text.Substring(1);
                     pos += 2;
-                    return new SetStmt { Variable = v, Expression = Until(false) };
+                    return new SetStmt { Variable = v, Expression = Until() };
                 }
-                Until(false);
+                Until();
                 return new BlockStmt();
             }
-            if (k == "RETURN") { pos++; return new ReturnStmt { Expression = Until(false) }; }
             if (k == "CREATE" && pos + 1 < t.Count && (t[pos + 1].Upper == "PROC" || t[pos + 1].Upper == "PROCEDURE"))
                 return CreateProcedure();
             if (k == "CREATE" && pos + 1 < t.Count && t[pos + 1].Upper == "VIEW")
@@ -172,41 +169,13 @@ namespace SqlServerStandIn
                 pos = t.Count;
                 return new SqlStmt { Tokens = rest };
             }
-            return new SqlStmt { Tokens = Generic() };
+            return new SqlStmt { Tokens = Until() };
         }
 
-        /// <summary>Tokens up to the end of the statement (for IF's condition: up to its first statement).</summary>
-        private List<Tok> Until(bool condition)
+        /// <summary>Tokens up to the end of the statement that starts at pos (for IF's condition: up to its first statement).</summary>
+        private List<Tok> Until()
         {
             var list = new List<Tok>();
-            int depth = 0, cases = 0;
-            while (More)
-            {
-                Tok x = t[pos];
-                if (x.Text == "(") depth++;
-                else if (x.Text == ")") depth--;
-                else if (depth == 0)
-                {
-                    if (x.Text == ";" && !condition) break;
-                    string u = x.Upper;
-                    if (x.Kind == TokKind.Word)
-                    {
-                        if (u == "CASE") cases++;
-                        else if (u == "END" && cases > 0) { cases--; list.Add(x); pos++; continue; }
-                        else if (u == "ELSE" && cases > 0) { list.Add(x); pos++; continue; }
-                        else if (Starts.Contains(u) && (list.Count > 0 || !condition)) break;
-                    }
-                }
-                list.Add(x);
-                pos++;
-            }
-            return list;
-        }
-
-        private List<Tok> Generic()
-        {
-            var list = new List<Tok> { t[pos++] };
-            string first = list[0].Upper;
             int depth = 0, cases = 0;
             bool setSeen = false;
             while (More)
@@ -218,13 +187,11 @@ namespace SqlServerStandIn
                 else if (depth == 0 && x.Kind == TokKind.Word)
                 {
                     string u = x.Upper;
-                    string prev = list[list.Count - 1].Upper;
                     if (u == "CASE") cases++;
                     else if (u == "END" && cases > 0) cases--;
                     else if (u == "ELSE" && cases > 0) { }
-                    else if (u == "SELECT" && (first == "INSERT" || prev == "UNION" || prev == "ALL" || prev == "EXCEPT" || prev == "INTERSECT")) { }
-                    else if (u == "SET" && first == "UPDATE" && !setSeen) setSeen = true;
-                    else if ((u == "UPDATE" || u == "DELETE" || u == "INSERT") && first == "CREATE") { }
+                    else if (list.Count == 0 || (u == "SELECT" && list[0].Upper == "INSERT")) { }
+                    else if (u == "SET" && list[0].Upper == "UPDATE" && !setSeen) setSeen = true;
                     else if (Starts.Contains(u)) break;
                 }
                 list.Add(x);
@@ -233,7 +200,7 @@ namespace SqlServerStandIn
             return list;
         }
 
-        private static List<List<Tok>> SplitTop(List<Tok> tokens)
+        internal static List<List<Tok>> SplitTop(List<Tok> tokens)
         {
             var parts = new List<List<Tok>> { new List<Tok>() };
             int depth = 0;
@@ -276,6 +243,7 @@ namespace SqlServerStandIn
             var t = source.Select(x => new Tok(x.Kind, x.Text) { Space = x.Space }).ToList();
             if (t.Count > 1 && t[0].Upper == "DELETE" && t[1].Upper != "FROM") t.Insert(1, Tok.W("FROM"));
             Top(t);
+            NameColumns(t);
             for (int i = 0; i < t.Count; i++)
             {
                 Tok x = t[i];
@@ -285,20 +253,12 @@ namespace SqlServerStandIn
                     switch (x.Upper)
                     {
                         case "ISNULL": x.Text = "IFNULL"; break;
-                        case "LEN": x.Text = "LENGTH"; break;
-                        case "SUBSTRING": x.Text = "SUBSTR"; break;
                         case "SCOPE_IDENTITY": x.Text = "LAST_INSERT_ROWID"; break;
                         case "RIGHT": x.Text = "tsql_right"; break;
-                        case "LEFT": x.Text = "tsql_left"; break;
                         case "CONVERT": Convert(t, i); break;
                     }
                 }
-                else if (x.Kind == TokKind.Var)
-                {
-                    if (x.Text == "@@rowcount") { x.Kind = TokKind.Word; x.Text = "changes()"; }
-                    else if (x.Text == "@@identity") { x.Kind = TokKind.Word; x.Text = "last_insert_rowid()"; }
-                    else parameters.Add(x.Text.Substring(1));
-                }
+                else if (x.Kind == TokKind.Var) parameters.Add(x.Text.Substring(1));
             }
             for (int i = 1; i + 1 < t.Count; i++)
                 if (t[i].Text == "+" && (LeftIsText(t, i - 1, variables) || RightIsText(t, i + 1, variables)))
@@ -314,7 +274,7 @@ namespace SqlServerStandIn
 
         private static readonly HashSet<string> TextFunctions = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
-            "tsql_right", "tsql_left", "replicate", "substr", "replace", "ltrim", "rtrim", "upper", "lower", "trim",
+            "tsql_right", "replicate",
         };
 
         /// <summary>Whether the operand that ends at j is text, so that + joins strings.</summary>
@@ -353,14 +313,13 @@ namespace SqlServerStandIn
             return x.Kind == TokKind.Var && variables.TryGetValue(x.Text.Substring(1), out object v) && v is string;
         }
 
-        /// <summary>SELECT [DISTINCT] TOP n / TOP (n) becomes LIMIT n at the end of that SELECT.</summary>
+        /// <summary>SELECT TOP n / TOP (n) becomes LIMIT n at the end of that SELECT.</summary>
         private static void Top(List<Tok> t)
         {
             for (int i = t.Count - 1; i >= 0; i--)
             {
                 if (t[i].Upper != "SELECT") continue;
                 int k = i + 1;
-                if (k < t.Count && t[k].Upper == "DISTINCT") k++;
                 if (k >= t.Count || t[k].Upper != "TOP") continue;
                 int end = k + 1;
                 List<Tok> limit;
@@ -383,6 +342,33 @@ namespace SqlServerStandIn
                 add.AddRange(limit);
                 add.Add(new Tok(TokKind.Op, ")"));
                 t.InsertRange(stop, add);
+            }
+        }
+
+        /// <summary>A bare column (name or alias.name) of the first select list is named as written there,
+        /// as SQL Server names it; SQLite would name it as its table declares it.</summary>
+        private static void NameColumns(List<Tok> t)
+        {
+            int depth = 0, i = 0;
+            for (; i < t.Count && !(depth == 0 && t[i].Upper == "SELECT"); i++)
+                depth += t[i].Text == "(" ? 1 : t[i].Text == ")" ? -1 : 0;
+            for (int start = ++i; i <= t.Count; i++)
+            {
+                if (i < t.Count && t[i].Text == "(") depth++;
+                else if (i < t.Count && t[i].Text == ")") depth--;
+                else if (i == t.Count || (depth == 0 && (t[i].Text == "," || t[i].Text == ";" || t[i].Upper == "FROM")))
+                {
+                    int n = i - start;
+                    bool bare = n % 2 == 1 && Enumerable.Range(0, n).All(k => k % 2 == 0 ? t[start + k].Kind == TokKind.Word : t[start + k].Text == ".");
+                    if (bare)
+                    {
+                        string name = t[i - 1].Text.StartsWith("[") ? t[i - 1].Text : "[" + t[i - 1].Text + "]";
+                        t.InsertRange(i, new[] { Tok.W("AS"), Tok.W(name) });
+                        i += 2;
+                    }
+                    if (i == t.Count || t[i].Text != ",") return;
+                    start = i + 1;
+                }
             }
         }
 
@@ -436,24 +422,9 @@ namespace SqlServerStandIn
             triggers = new List<string>();
             string table = t[2].Text;
             int open = 3, close = Match(t, open);
-            var columns = new List<List<Tok>> { new List<Tok>() };
-            int depth = 0;
-            for (int j = open + 1; j < close; j++)
-            {
-                if (t[j].Text == "(") depth++;
-                if (t[j].Text == ")") depth--;
-                if (depth == 0 && t[j].Text == ",") { columns.Add(new List<Tok>()); continue; }
-                columns[columns.Count - 1].Add(t[j]);
-            }
             var defs = new List<string>();
-            foreach (var c in columns)
+            foreach (var c in Parser.SplitTop(t.GetRange(open + 1, close - open - 1)))
             {
-                string head = c[0].Upper;
-                if (head == "CONSTRAINT" || head == "PRIMARY" || head == "UNIQUE")
-                {
-                    defs.Add(string.Join(" ", c.Select(x => x.Text)));
-                    continue;
-                }
                 var rest = c.Skip(1).Where(x => x.Upper != "CLUSTERED" && x.Upper != "NONCLUSTERED").ToList();
                 int identity = rest.FindIndex(x => x.Upper == "IDENTITY");
                 bool key = rest.Any(x => x.Upper == "PRIMARY");

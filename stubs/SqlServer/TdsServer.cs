@@ -285,7 +285,6 @@ namespace SqlServerStandIn
         private void RunRpc(string proc, List<RpcParameter> parameters, TokenWriter w)
         {
             var variables = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-            int status = 0;
             bool ok;
             if (proc.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
             {
@@ -294,11 +293,11 @@ namespace SqlServerStandIn
             }
             else
             {
-                ok = session.ExecuteProcedure(proc, parameters, variables, w, out status);
+                ok = session.ExecuteProcedure(proc, parameters, variables, w);
             }
             if (ok)
             {
-                w.ReturnStatus(status);
+                w.ReturnStatus(0);
                 for (int i = 0; i < parameters.Count; i++)
                 {
                     if (!parameters[i].Output) continue;
@@ -405,9 +404,9 @@ namespace SqlServerStandIn
             switch (type)
             {
                 case 0x26:
-                    return length == 1 ? b[0] : length == 2 ? BitConverter.ToInt16(b, 0) : length == 4 ? BitConverter.ToInt32(b, 0) : (object)BitConverter.ToInt64(b, 0);
+                    return length == 4 ? BitConverter.ToInt32(b, 0) : (object)BitConverter.ToInt64(b, 0);
                 case 0x68: return b[0] != 0;
-                case 0x6D: return length == 4 ? BitConverter.ToSingle(b, 0) : BitConverter.ToDouble(b, 0);
+                case 0x6D: return BitConverter.ToDouble(b, 0);
                 case 0x2A:
                     int timeLength = length - 3;
                     ulong ticks = 0;
@@ -498,7 +497,7 @@ namespace SqlServerStandIn
             Int(status);
         }
 
-        /// <summary>An OUTPUT parameter's value, in the type the client declared.</summary>
+        /// <summary>An OUTPUT parameter's value, as text in the varchar or nvarchar the client declared.</summary>
         public void ReturnValue(int ordinal, RpcParameter p, object value)
         {
             Byte(0xAC);
@@ -507,26 +506,16 @@ namespace SqlServerStandIn
             Byte(0x01);
             Int(0);
             UShort(0x0001);
-            switch (p.Type)
-            {
-                case 0xE7: case 0xA7:
-                    Byte(p.Type);
-                    UShort(p.MaxLength);
-                    Bytes(Collation);
-                    bool unicode = p.Type == 0xE7;
-                    string text = value == null ? null : SqlEngine.ToText(value);
-                    if (text != null && p.MaxLength != 0xFFFF && text.Length * (unicode ? 2 : 1) > p.MaxLength)
-                        text = text.Substring(0, p.MaxLength / (unicode ? 2 : 1));
-                    byte[] raw = text == null ? null : unicode ? Encoding.Unicode.GetBytes(text) : Encoding.Latin1.GetBytes(text);
-                    if (p.MaxLength == 0xFFFF) PlpValue(raw);
-                    else if (raw == null) UShort(0xFFFF);
-                    else { UShort(raw.Length); Bytes(raw); }
-                    break;
-                default:
-                    Column(SqlEngine.TypeOfParameter(p.Type, p.MaxLength));
-                    Value(SqlEngine.TypeOfParameter(p.Type, p.MaxLength), value);
-                    break;
-            }
+            Byte(p.Type);
+            UShort(p.MaxLength);
+            Bytes(Collation);
+            bool unicode = p.Type == 0xE7;
+            string text = value == null ? null : SqlEngine.ToText(value);
+            if (text != null && text.Length * (unicode ? 2 : 1) > p.MaxLength)
+                text = text.Substring(0, p.MaxLength / (unicode ? 2 : 1));
+            byte[] raw = text == null ? null : unicode ? Encoding.Unicode.GetBytes(text) : Encoding.Latin1.GetBytes(text);
+            if (raw == null) UShort(0xFFFF);
+            else { UShort(raw.Length); Bytes(raw); }
         }
 
         public void ColumnMetadata(IList<string> names, IList<ColumnType> types)

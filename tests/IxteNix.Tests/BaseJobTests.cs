@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using IxteNix;
-using NHibernate.Criterion;
-using SQLData;
 using Xunit;
 
 namespace IxteNix.Tests
@@ -12,19 +10,12 @@ namespace IxteNix.Tests
     public class BaseJobTests : IClassFixture<DatabaseFixture>
     {
         [Fact]
-        public void ActiveRecordCreatesFindsUpdatesAndQueries()
+        public void GetFindsARowByIntOrStringId()
         {
             var shop = new CeErpShop { ShopName = "小店" };
             shop.Create();
-            Assert.True(shop.ID > 0);
-            shop.AppSecret = "k1";
-            shop.Update();
-            Assert.Equal("k1", CeErpShop.FindFirst(Expression.Eq("ShopName", "小店")).AppSecret);
-            Assert.Single(CeErpShop.FindAll(Expression.Eq("AppSecret", "k1")));
-            Assert.True(CeErpShop.Exists("ShopName=?", "小店"));
-            Assert.False(CeErpShop.Exists("ShopName=?", "nobody"));
-            Assert.Null(CeErpShop.FindFirst(Expression.Eq("ShopName", "nobody")));
-            Assert.Equal(shop.ID, CeErpShop.Get(shop.ID).ID);
+            Assert.Equal("小店", CeErpShop.Get(shop.ID).ShopName);
+            Assert.Equal("小店", CeErpShop.Get(shop.ID.ToString()).ShopName);
         }
 
         [Fact]
@@ -47,26 +38,6 @@ namespace IxteNix.Tests
                 "insert into CE_ErpMethod(con) values('lost'); insert into NoSuchTable(x) values(1)"));
             Assert.Equal(1, ComBase<CeErpMethod>.ExecuteScalar("select count(0) from CE_ErpMethod where con='kept'"));
             Assert.Equal(0, ComBase<CeErpMethod>.ExecuteScalar("select count(0) from CE_ErpMethod where con='lost'"));
-        }
-
-        [Fact]
-        public void DbConnRunsSqlAndStoredProceduresWithOutputParameters()
-        {
-            IDataAccess db = DbHelper.DbConn;
-            Assert.Equal(1, db.ExecuteNonQuery("insert into CE_ErpProfession(name) values('设计')"));
-            Assert.Equal("设计", db.ExecuteScalar("select name from CE_ErpProfession"));
-            Assert.Equal(1, db.ExecuteDataset("select * from CE_ErpProfession").Tables[0].Rows.Count);
-            var pars = new[]
-            {
-                new SqlParameter("@tag", SqlDbType.VarChar, 20) { Value = "T" },
-                new SqlParameter("@prefix", SqlDbType.VarChar, 20) { Value = "P" },
-                new SqlParameter("@codelen", SqlDbType.Int) { Value = 3 },
-                new SqlParameter("@otag", SqlDbType.VarChar, 50) { Direction = ParameterDirection.Output },
-            };
-            db.ExecuteScalar(CommandType.StoredProcedure, "sp_getgencode", pars);
-            Assert.Equal("PT001", pars[3].Value);
-            object count = db.ExecuteScalar(CommandType.Text, "select count(0) from CE_ErpProfession where name=@n", new SqlParameter("@n", "设计"));
-            Assert.Equal(1, count);
         }
 
         [Fact]

@@ -21,11 +21,11 @@ namespace IxteNix.Tests
             if (ignoresText)
             {
                 del.Invoke(null, new[] { Arg("abc") });
-                Assert.NotNull(Find(type, by, by.GetValue(first)));
+                Assert.NotNull(Find(type, byProperty, by.GetValue(first)));
             }
             del.Invoke(null, new[] { Arg(by.GetValue(first)) });
-            Assert.Null(Find(type, by, by.GetValue(first)));
-            Assert.NotNull(Find(type, by, by.GetValue(second)));
+            Assert.Null(Find(type, byProperty, by.GetValue(first)));
+            Assert.NotNull(Find(type, byProperty, by.GetValue(second)));
         }
 
         /// <summary>Stores a row with unique key and by-values and loads it back, so generated columns are filled.</summary>
@@ -38,14 +38,15 @@ namespace IxteNix.Tests
             foreach (PropertyInfo p in type.GetProperties().Where(p => p.PropertyType == typeof(DateTime)))
                 p.SetValue(entity, DateTime.Today);
             entity.Create();
-            return Find(type, key, key.GetValue(entity));
+            return Find(type, key.Name, key.GetValue(entity));
         }
 
-        private static object Find(Type type, PropertyInfo property, object value)
+        /// <summary>The row of that type whose property has the value, or null; tree classes inherit FindAll from DicSysBase, which queries every tree table.</summary>
+        internal static object Find(Type type, string property, object value)
         {
             var rows = (Array)type.GetMethod("FindAll", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy)
-                .Invoke(null, new object[] { new ICriterion[] { Expression.Eq(property.Name, value) } });
-            return rows.Length == 0 ? null : rows.GetValue(0);
+                .Invoke(null, new object[] { new ICriterion[] { Expression.Eq(property, value) } });
+            return rows.Cast<object>().FirstOrDefault(o => o.GetType() == type);
         }
     }
 }

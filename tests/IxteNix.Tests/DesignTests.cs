@@ -31,8 +31,9 @@ namespace IxteNix.Tests
             Bill("D3", "180*108");
             CeErpDesignerBill.updateDesignerBill("D3", 5);
             Assert.Equal(0, CeErpDesignerBill.GetByTid("D3").realPrice);
+            Bill("", "180x108");
             CeErpDesignerBill.updateDesignerBill("", 5);
-            CeErpDesignerBill.updateDesignerBill("none", 5);
+            Assert.Equal(0, CeErpDesignerBill.GetByTid("").realPrice);
         }
 
         [Fact]

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Castle.ActiveRecord;
-using NHibernate.Criterion;
+using NHibernate;
+using NHibernate.Persister.Entity;
 using Xunit;
 
 namespace IxteNix.Tests
@@ -16,19 +17,10 @@ namespace IxteNix.Tests
                 .Where(t => t.GetCustomAttribute<ActiveRecordAttribute>(false) != null)
                 .Select(t => new object[] { t.Name });
 
-        private static List<PropertyInfo> Mapped(Type type) =>
-            type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .GroupBy(p => p.Name)
-                .Select(g => g.OrderByDescending(p => p.DeclaringType.IsAssignableFrom(type) ? Depth(p.DeclaringType) : 0).First())
-                .Where(p => p.GetCustomAttribute<PropertyAttribute>(true)?.Insert == true || p.GetCustomAttribute<PrimaryKeyAttribute>(true) != null)
-                .ToList();
-
-        private static int Depth(Type t) { int d = 0; for (; t != null; t = t.BaseType) d++; return d; }
-
-        private static object Sample(PropertyInfo p, string mark, int n)
+        private static object Sample(Type type, string owner, string name, string mark, int n)
         {
-            Type t = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
-            if (t == typeof(string)) return mark + "_" + p.DeclaringType.Name + "_" + p.Name;
+            Type t = Nullable.GetUnderlyingType(type) ?? type;
+            if (t == typeof(string)) return mark + "_" + owner + "_" + name;
             if (t == typeof(int)) return 10 + n;
             if (t == typeof(double)) return 2.5 + n;
             if (t == typeof(bool)) return true;
@@ -41,35 +33,29 @@ namespace IxteNix.Tests
         public void EveryClassSavesLoadsAndUpdates(string className)
         {
             Type type = typeof(SUser).Assembly.GetTypes().Single(t => t.Name == className);
+            AbstractEntityPersister mapping;
+            using (ISession session = ActiveRecordMediator.GetSessionFactoryHolder().CreateSession(type))
+                mapping = (AbstractEntityPersister)session.SessionFactory.GetClassMetadata(type);
+            var columns = Enumerable.Range(0, mapping.PropertyNames.Length).Where(i => mapping.PropertyInsertability[i])
+                .Select(i => (Name: mapping.PropertyNames[i], Type: mapping.PropertyTypes[i].ReturnedClass)).ToList();
             var entity = (ActiveRecordBase)Activator.CreateInstance(type);
-            List<PropertyInfo> props = Mapped(type);
-            PropertyInfo key = props.Single(p => p.GetCustomAttribute<PrimaryKeyAttribute>(true) != null);
-            bool assigned = key.GetCustomAttribute<PrimaryKeyAttribute>(true).Generator == PrimaryKeyType.Assigned;
-            for (int i = 0; i < props.Count; i++)
-                if (props[i] != key || assigned) props[i].SetValue(entity, Sample(props[i], "c", i));
+            if (mapping.IdentifierGenerator is NHibernate.Id.Assigned)
+                mapping.SetIdentifier(entity, Sample(mapping.IdentifierType.ReturnedClass, className, "key", "c", 0));
+            for (int i = 0; i < columns.Count; i++)
+                mapping.SetPropertyValue(entity, columns[i].Name, Sample(columns[i].Type, className, columns[i].Name, "c", i + 1));
             entity.Create();
 
-            object found = Find(type, key, key.GetValue(entity));
+            object id = mapping.GetIdentifier(entity);
+            object found = DelCases.Find(type, mapping.IdentifierPropertyName, id);
             Assert.NotNull(found);
-            foreach (PropertyInfo p in props)
-                Assert.Equal(p.GetValue(entity), p.GetValue(found));
+            foreach (var c in columns)
+                Assert.Equal(mapping.GetPropertyValue(entity, c.Name), mapping.GetPropertyValue(found, c.Name));
 
-            PropertyInfo changed = props.First(p => p != key && p.PropertyType != typeof(bool));
-            object value = Sample(changed, "u", 41);
-            changed.SetValue(found, value);
+            var changed = columns.First(c => c.Type != typeof(bool));
+            object value = Sample(changed.Type, className, changed.Name, "u", 41);
+            mapping.SetPropertyValue(found, changed.Name, value);
             ((ActiveRecordBase)found).Update();
-            Assert.Equal(value, changed.GetValue(Find(type, key, key.GetValue(entity))));
-        }
-
-        /// <summary>FindFirst as the class inherits it; tree classes inherit it from DicSysBase, which queries every tree table, so FindAll picks the class's row.</summary>
-        private static object Find(Type type, PropertyInfo key, object id)
-        {
-            MethodInfo findFirst = type.GetMethod("FindFirst", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
-            var criteria = new List<ICriterion> { Expression.Eq(key.Name, id) };
-            if (findFirst.DeclaringType.GetGenericArguments()[0] != type)
-                return ((Array)type.GetMethod("FindAll", BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy)
-                    .Invoke(null, new object[] { criteria.ToArray() })).Cast<object>().Single(o => o.GetType() == type);
-            return findFirst.Invoke(null, new object[] { criteria.ToArray() });
+            Assert.Equal(value, mapping.GetPropertyValue(DelCases.Find(type, mapping.IdentifierPropertyName, id), changed.Name));
         }
     }
 }

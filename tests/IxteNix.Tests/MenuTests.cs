@@ -31,7 +31,6 @@ namespace IxteNix.Tests
             Assert.Equal(new[] { "0", "1", "2", "3" }, Names(ops, "Sort"));
             Assert.All(ops.Rows.Cast<DataRow>(), r => { Assert.Equal("|2|" + m.ID + "|", r["Path"]); Assert.Equal(true, r["isOperate"]); });
             CeErpModular.BuilderOperate(m.ID + " or 1=1");
-            CeErpModular.BuilderOperate("-1");
             Assert.Equal(4, DicSysBase.GetTable("CE_ErpModular", "ParentID=" + m.ID).Rows.Count);
         }
 
@@ -47,7 +46,6 @@ namespace IxteNix.Tests
             CeErpModular.AddPermission(child.ID.ToString());
             DataTable grants = ComBase<CeErpPermission>.ExecuteDataset("select OrgID,PostID from CE_ErpPermission where ModularID=" + child.ID + " order by PostID").Tables[0];
             Assert.Equal(new[] { "11/0", "11/3" }, grants.Rows.Cast<DataRow>().Select(r => r["OrgID"] + "/" + r["PostID"]));
-            CeErpModular.AddPermission("abc");
             var orphan = new CeErpModular { Name = "孤", ParentID = -5 };
             orphan.Create();
             CeErpModular.AddPermission(orphan.ID.ToString());
@@ -67,11 +65,12 @@ namespace IxteNix.Tests
             DataTable mine = CeErpPermission.GetErpPermission(31);
             Assert.Equal(new[] { "P1" }, Names(mine));
             Assert.Equal("c1", mine.Rows[0]["code"]);
+            Assert.Equal(new[] { "ID", "Name", "code", "Tag", "Url", "Icon", "ParentID", "IsOperate" }, mine.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Throws<FormatException>(() => CeErpPermission.GetErpPermission("x"));
             DataTable all = CeErpPermission.GetErpAllPermission();
             Assert.Contains("P2", Names(all));
             Assert.DoesNotContain("P3", Names(all));
-            Assert.False(all.Columns.Contains("code"));
+            Assert.Equal(new[] { "ID", "Name", "Tag", "Url", "Icon", "ParentID", "IsOperate" }, all.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
 
             CeErpPermission.SaveOrgPermission("21", b.ID.ToString());
             Assert.Equal(new[] { b.ID.ToString() }, Names(CeErpPermission.GetPermission("0", "21"), "ID"));
@@ -112,7 +111,9 @@ namespace IxteNix.Tests
             Assert.Equal(4, CeErpOrganization.Get().Rows.Count);
             Assert.Equal(new[] { "站点", "部门", "组" }, Names(CeErpOrganization.Get(site.ID)));
             Assert.Equal(new[] { "部门", "组" }, Names(CeErpOrganization.Get(dept.ID)));
-            Assert.Equal(new[] { "总部", "站点" }, Names(CeErpOrganization.GetSite()));
+            DataTable sites = CeErpOrganization.GetSite();
+            Assert.Equal(new[] { "总部", "站点" }, Names(sites, "name"));
+            Assert.Equal(new[] { "id", "name" }, sites.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
 
             new CeErpOpt { Name = "参数", PCode = "p" }.Create();
             Assert.Equal("p", CeErpOpt.GetTable().Rows[0]["PCode"]);

@@ -209,6 +209,16 @@ namespace IxteNix.Tests
             Assert.Equal("Z", billCopy.tid);
         }
 
+        [Fact]
+        public void WithdrawDelDeletesTheTidAsWritten()
+        {
+            new CeWithdraw { tid = "0880003" }.Create();
+            new CeWithdraw { tid = "880003" }.Create();
+            CeWithdraw.Del("0880003");
+            Assert.Null(CeWithdraw.GetByTid("0880003"));
+            Assert.NotNull(CeWithdraw.GetByTid("880003"));
+        }
+
         [Theory]
         [InlineData(typeof(CeErpTrade), "Del", "tid", false)]
         [InlineData(typeof(CeErpTradeCell), "Del", "ID", true)]

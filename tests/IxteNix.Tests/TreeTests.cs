@@ -62,18 +62,19 @@ namespace IxteNix.Tests
         public void SaveLineUpdatePathAndDelChildBuildAndPruneTheTree()
         {
             var root = Node("线根", 0, "", 0);
-            new CeErpModular().SaveLine(root.ID, "线", 8, 3, "CE_ErpModular");
-            DataTable line = new CeErpModular().GetDataTable("ParentID=" + root.ID);
+            var dept = Node("线部", root.ID, "|" + root.ID + "|", 0);
+            new CeErpModular().SaveLine(dept.ID, "线", 8, 3, "CE_ErpModular");
+            DataTable line = new CeErpModular().GetDataTable("ParentID=" + dept.ID);
             Assert.Equal(new object[] { "线08", "线09", "线10" }, new[] { line.Rows[0]["Name"], line.Rows[1]["Name"], line.Rows[2]["Name"] });
             Assert.Equal(8, line.Rows[0]["Sort"]);
 
-            var child = Node("线子", root.ID, "", 0);
             DicSysBase.UpdatePath("CE_ErpModular");
-            Assert.Equal("|" + root.ID + "|", new CeErpModular().GetParentPath(child.ID));
+            int lineId = (int)line.Rows[0]["ID"];
+            Assert.Equal("|" + root.ID + "|" + dept.ID + "|", new CeErpModular().GetParentPath(lineId));
 
             var keep = Node("线留", 0, "", 0);
             new CeErpModular().DelChild(root.ID);
-            Assert.Equal(DBNull.Value, new CeErpModular().GetParentName(child.ID) ?? DBNull.Value);
+            Assert.Equal(DBNull.Value, new CeErpModular().GetParentName(lineId) ?? DBNull.Value);
             Assert.Equal("线根", new CeErpModular().GetParentName(root.ID));
             Assert.Equal("线留", new CeErpModular().GetParentName(keep.ID));
         }

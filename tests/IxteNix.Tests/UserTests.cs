@@ -226,8 +226,8 @@ namespace IxteNix.Tests
             Assert.Null(CeErpUserPost.Get(8, up.ID));
             var up2 = new CeErpUserPost { UserID = 8, PostID = 999 };
             up2.Create();
-            Assert.Null(CeErpUserPost.GetByUserID(8).Post);
             CeErpUserPost.Del("x");
+            Assert.Null(CeErpUserPost.GetByUserID(8).Post);
             CeErpUserPost.Del(up2.ID);
             Assert.Null(CeErpUserPost.GetByUserID(8));
 
