@@ -331,13 +331,7 @@ namespace SqlServerStandIn
                 }
                 else { limit = new List<Tok> { t[end] }; end++; }
                 t.RemoveRange(k, end - k);
-                int depth = 0, stop = t.Count;
-                for (int j = k; j < t.Count; j++)
-                {
-                    if (t[j].Text == "(") depth++;
-                    if (t[j].Text == ")") { if (depth == 0) { stop = j; break; } depth--; }
-                    if (depth == 0 && t[j].Text == ";") { stop = j; break; }
-                }
+                int stop = TopLevel(t, k, x => x.Text == ")" || x.Text == ";");
                 var add = new List<Tok> { Tok.W("LIMIT"), new Tok(TokKind.Op, "(") };
                 add.AddRange(limit);
                 add.Add(new Tok(TokKind.Op, ")"));
@@ -349,48 +343,42 @@ namespace SqlServerStandIn
         /// as SQL Server names it; SQLite would name it as its table declares it.</summary>
         private static void NameColumns(List<Tok> t)
         {
-            int depth = 0, i = 0;
-            for (; i < t.Count && !(depth == 0 && t[i].Upper == "SELECT"); i++)
-                depth += t[i].Text == "(" ? 1 : t[i].Text == ")" ? -1 : 0;
-            for (int start = ++i; i <= t.Count; i++)
+            int start = TopLevel(t, 0, x => x.Upper == "SELECT") + 1;
+            if (start > t.Count) return;
+            int end = TopLevel(t, start, x => x.Text == ";" || x.Upper == "FROM");
+            var list = new List<Tok>();
+            foreach (List<Tok> item in Parser.SplitTop(t.GetRange(start, end - start)))
             {
-                if (i < t.Count && t[i].Text == "(") depth++;
-                else if (i < t.Count && t[i].Text == ")") depth--;
-                else if (i == t.Count || (depth == 0 && (t[i].Text == "," || t[i].Text == ";" || t[i].Upper == "FROM")))
-                {
-                    int n = i - start;
-                    bool bare = n % 2 == 1 && Enumerable.Range(0, n).All(k => k % 2 == 0 ? t[start + k].Kind == TokKind.Word : t[start + k].Text == ".");
-                    if (bare)
-                    {
-                        string name = t[i - 1].Text.StartsWith("[") ? t[i - 1].Text : "[" + t[i - 1].Text + "]";
-                        t.InsertRange(i, new[] { Tok.W("AS"), Tok.W(name) });
-                        i += 2;
-                    }
-                    if (i == t.Count || t[i].Text != ",") return;
-                    start = i + 1;
-                }
+                if (list.Count > 0) list.Add(new Tok(TokKind.Op, ",") { Space = false });
+                list.AddRange(item);
+                string last = item[item.Count - 1].Text;
+                if (item.Count % 2 == 1 && Enumerable.Range(0, item.Count).All(k => k % 2 == 0 ? item[k].Kind == TokKind.Word : item[k].Text == "."))
+                    list.AddRange(new[] { Tok.W("AS"), Tok.W(last.StartsWith("[") ? last : "[" + last + "]") });
             }
+            t.RemoveRange(start, end - start);
+            t.InsertRange(start, list);
+        }
+
+        /// <summary>The first token from 'from' on that is outside parentheses and matches; t.Count when none does.</summary>
+        private static int TopLevel(List<Tok> t, int from, Func<Tok, bool> match)
+        {
+            int depth = 0;
+            for (int j = from; j < t.Count; j++)
+            {
+                if (depth == 0 && match(t[j])) return j;
+                if (t[j].Text == "(") depth++;
+                if (t[j].Text == ")") depth--;
+            }
+            return t.Count;
         }
 
         /// <summary>CONVERT(type, expr[, style]) becomes CAST(expr AS affinity).</summary>
         private static void Convert(List<Tok> t, int i)
         {
             int open = i + 1, close = Match(t, open);
-            int comma = open + 1, depth = 0;
-            for (; comma < close; comma++)
-            {
-                if (t[comma].Text == "(") depth++;
-                if (t[comma].Text == ")") depth--;
-                if (depth == 0 && t[comma].Text == ",") break;
-            }
+            int comma = TopLevel(t, open + 1, x => x.Text == "," || x.Text == ")");
             string type = t[open + 1].Upper;
-            int exprEnd = close, d2 = 0;
-            for (int j = comma + 1; j < close; j++)
-            {
-                if (t[j].Text == "(") d2++;
-                if (t[j].Text == ")") d2--;
-                if (d2 == 0 && t[j].Text == ",") { exprEnd = j; break; }
-            }
+            int exprEnd = TopLevel(t, comma + 1, x => x.Text == "," || x.Text == ")");
             string affinity = type.Contains("CHAR") || type.Contains("TEXT") ? "TEXT" : type.Contains("INT") || type == "BIT" ? "INTEGER"
                 : type.Contains("DATE") ? "TEXT" : "REAL";
             var expr = t.GetRange(comma + 1, exprEnd - comma - 1);
