@@ -245,7 +245,7 @@ namespace IxteNix
             // Soft delete: every row with this tid is flagged isDel=1 and none is removed. Single
             // quotes are doubled so the value stays inside the SQL literal, and a null tid is
             // treated as empty.
-            strSql.AppendFormat("update CE_ErpDesignerBill set isDel=1 where tid='" + (tid ?? "").Replace("'", "''") + "'");
+            strSql.Append("update CE_ErpDesignerBill set isDel=1 where tid='" + (tid ?? "").Replace("'", "''") + "'");
             ExecuteNonQuery(strSql.ToString());
         }
         #endregion
@@ -311,7 +311,7 @@ namespace IxteNix
             // Example: designPrice 10, designNum 2, modifyNum 3 gives 10*2 + 1*3 = 23.
             realPrice = ProductPrice.designPrice * DesignerBill.designNum + modifyPrice * DesignerBill.modifyNum;
             StringBuilder strSqlPrice = new StringBuilder();
-            strSqlPrice.AppendFormat("update CE_ErpDesignerBill set realPrice = " + realPrice.ToString() + " where tid = '" + tid.Replace("'", "''") + "'");
+            strSqlPrice.Append("update CE_ErpDesignerBill set realPrice = " + realPrice.ToString(System.Globalization.CultureInfo.InvariantCulture) + " where tid = '" + tid.Replace("'", "''") + "'");
             ExecuteNonQuery(strSqlPrice.ToString());
         }
         #endregion
@@ -329,14 +329,14 @@ namespace IxteNix
 
             // bz is split on '-'. The segment two places after the one containing "mm" (at a
             // position after index 0) sets the paper type. Example: "A-90x54mm-B-白卡纸" gives 白卡纸,
-            // and any other text gives 牛皮纸.
+            // and any other text, or none, gives 牛皮纸.
             string[] bset = bz.Split('-');
             string paperType = "";
             for (int i = 0; i < bset.Length; i++)
             {
                 if (bset[i].IndexOf("mm") > 0)
                 {
-                    if (bset[i + 2].IndexOf("白卡纸") >= 0)
+                    if (i + 2 < bset.Length && bset[i + 2].IndexOf("白卡纸") >= 0)
                     {
                         paperType = "白卡纸"; ;
                     }
@@ -367,7 +367,7 @@ namespace IxteNix
             modifyPrice = ProductPrice.modifyPrice;
             realPrice = designPrice * DesignerBill.designNum + modifyPrice * DesignerBill.modifyNum;
             StringBuilder strSqlPrice = new StringBuilder();
-            strSqlPrice.AppendFormat("update CE_ErpDesignerBill set realPrice = " + realPrice.ToString() + " where tid = '" + tid.Replace("'", "''") + "'");
+            strSqlPrice.Append("update CE_ErpDesignerBill set realPrice = " + realPrice.ToString(System.Globalization.CultureInfo.InvariantCulture) + " where tid = '" + tid.Replace("'", "''") + "'");
             ExecuteNonQuery(strSqlPrice.ToString());
         }
         #endregion

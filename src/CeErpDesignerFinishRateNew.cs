@@ -193,7 +193,7 @@ namespace IxteNix
         {
 
             StringBuilder strSql = new StringBuilder();
-            strSql.AppendFormat("delete from Ce_ErpDesignerFinishRateNew where ctime = '" + Convert.ToString(id).Replace("'", "''") + "'");
+            strSql.Append("delete from Ce_ErpDesignerFinishRateNew where ctime = '" + Convert.ToString(id).Replace("'", "''") + "'");
 
             ExecuteNonQuery(strSql.ToString());
         }

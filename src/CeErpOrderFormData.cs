@@ -65,7 +65,7 @@ namespace IxteNix
         {
 
             StringBuilder strSql = new StringBuilder();
-            strSql.AppendFormat("delete from CE_ErpOrderFormData where tid='" + Convert.ToString(tid).Replace("'", "''") + "'");
+            strSql.Append("delete from CE_ErpOrderFormData where tid='" + Convert.ToString(tid).Replace("'", "''") + "'");
 
             ExecuteNonQuery(strSql.ToString());
         }

@@ -94,12 +94,11 @@ namespace IxteNix
 
         internal static CeErpProductPrice GetByPType(int pid, double ws)
         {
-            // ws is written into the SQL text with the thread's current culture, so on a culture
-            // that uses a comma decimal separator 1.5 becomes "1,5". Matching a double with = also
-            // needs the stored value to be exactly equal.
+            // ws is passed as a bound parameter. Matching a double with = needs the stored value
+            // to be exactly equal.
             return FindOneAndCache(
                    Expression.Sql(String.Format(
-                   "pType={0} and ws = {1}", pid, ws))
+                   "pType={0} and ws = ?", pid), ws, NHibernateUtil.Double)
                    );
         }
 

@@ -123,7 +123,7 @@ namespace IxteNix
         public static void Del(object id)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.AppendFormat("delete from CE_ErpReturnCash where id='" + Convert.ToString(id).Replace("'", "''") + "'", new object[0]);
+            strSql.Append("delete from CE_ErpReturnCash where id='" + Convert.ToString(id).Replace("'", "''") + "'");
             ExecuteNonQuery(strSql.ToString());
         }
 

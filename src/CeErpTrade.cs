@@ -473,7 +473,7 @@ namespace IxteNix
         public static void Del(object id)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.AppendFormat("delete from CE_ErpTrade where tid='" + SqlEscape(id == null ? null : id.ToString()) + "'");
+            strSql.Append("delete from CE_ErpTrade where tid='" + SqlEscape(id == null ? null : id.ToString()) + "'");
             CeErpTrade.ExecuteNonQuery(strSql.ToString());
         }
         #endregion

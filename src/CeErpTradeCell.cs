@@ -1136,7 +1136,7 @@ namespace IxteNix
             // Single quotes are doubled so the value stays inside the SQL string literal. This
             // runs raw SQL outside the ActiveRecord session, so instances already loaded in memory
             // are not updated.
-            sbSql.AppendFormat("delete from CE_ErpTradeCell where ctid='" + Convert.ToString(ctid).Replace("'", "''") + "'");
+            sbSql.Append("delete from CE_ErpTradeCell where ctid='" + Convert.ToString(ctid).Replace("'", "''") + "'");
             ExecuteNonQuery(sbSql.ToString());
         }
         private static object uprOrder = new Object();

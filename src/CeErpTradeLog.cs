@@ -71,7 +71,7 @@ namespace IxteNix
         public static void Del(object id)
          {
              StringBuilder sb = new StringBuilder();
-             sb.AppendFormat("delete from CE_ErpTradeLog where id='" + Convert.ToString(id).Replace("'", "''") + "'");
+             sb.Append("delete from CE_ErpTradeLog where id='" + Convert.ToString(id).Replace("'", "''") + "'");
 
              CeErpTradeLog.ExecuteNonQuery(sb.ToString());
          }

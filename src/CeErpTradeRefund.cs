@@ -206,7 +206,7 @@ namespace IxteNix
         public static void Del(object id)
          {
              StringBuilder sb = new StringBuilder();
-             sb.AppendFormat("delete from CE_ErpTradeRefund where tid='"+Convert.ToString(id).Replace("'", "''")+"'");
+             sb.Append("delete from CE_ErpTradeRefund where tid='"+Convert.ToString(id).Replace("'", "''")+"'");
 
              CeErpTradeRefund.ExecuteNonQuery(sb.ToString());
          }

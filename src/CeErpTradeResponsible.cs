@@ -106,7 +106,7 @@ namespace IxteNix
         public static void Del(object id)
          {
              StringBuilder sb = new StringBuilder();
-             sb.AppendFormat("update CE_ErpTradeResponsible set VerifyState = -1 where id='" + Convert.ToString(id).Replace("'", "''") + "'");
+             sb.Append("update CE_ErpTradeResponsible set VerifyState = -1 where id='" + Convert.ToString(id).Replace("'", "''") + "'");
 
              CeErpTradeResponsible.ExecuteNonQuery(sb.ToString());
          }
@@ -117,7 +117,7 @@ namespace IxteNix
          public static void DelByTid(object id, int state)
          {
              StringBuilder sb = new StringBuilder();
-             sb.AppendFormat("update CE_ErpTradeResponsible set VerifyState = " + state + ", VerifyTime=GETDATE() where tid='" + Convert.ToString(id).Replace("'", "''") + "' and VerifyState > -1");
+             sb.Append("update CE_ErpTradeResponsible set VerifyState = " + state + ", VerifyTime=GETDATE() where tid='" + Convert.ToString(id).Replace("'", "''") + "' and VerifyState > -1");
 
              CeErpTradeResponsible.ExecuteNonQuery(sb.ToString());
          }
@@ -129,7 +129,7 @@ namespace IxteNix
          public static void DelById(object id, int state)
          {
              StringBuilder sb = new StringBuilder();
-             sb.AppendFormat("update CE_ErpTradeResponsible set VerifyState = " + state + ", VerifyTime=GETDATE() where ID='" + Convert.ToString(id).Replace("'", "''") + "' and VerifyState > -1");
+             sb.Append("update CE_ErpTradeResponsible set VerifyState = " + state + ", VerifyTime=GETDATE() where ID='" + Convert.ToString(id).Replace("'", "''") + "' and VerifyState > -1");
 
              CeErpTradeResponsible.ExecuteNonQuery(sb.ToString());
          }

@@ -88,7 +88,7 @@ namespace IxteNix
          public static void Del(object id)
          {
              StringBuilder sb = new StringBuilder();
-             sb.AppendFormat("delete from CE_ErpTradeSample where id='" + Convert.ToString(id).Replace("'", "''") + "'");
+             sb.Append("delete from CE_ErpTradeSample where id='" + Convert.ToString(id).Replace("'", "''") + "'");
 
              CeErpTradeSample.ExecuteNonQuery(sb.ToString());
          }

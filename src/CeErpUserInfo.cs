@@ -282,7 +282,7 @@ namespace IxteNix
             string sId = Convert.ToString(id).Replace("'", "''");
             string sCode = (code ?? "").Replace("'", "''");
             StringBuilder strSql = new StringBuilder();
-            strSql.AppendFormat("update ce_erpuser set state=1 where personid='{0}' ;", sId);
+            strSql.AppendFormat("update ce_erpuser set state=1 where personid in(select id from ce_erpuserinfo where id='{0}' and code='{1}') ;", sId, sCode);
             strSql.AppendFormat("update ce_erpuserinfo set isdel=1 where id='{0}' and code='{1}' ;", sId, sCode);
             return ExecuteNonQuery(strSql.ToString());
         }
@@ -294,6 +294,7 @@ namespace IxteNix
             strSql.AppendFormat("delete from ce_erppersonpost where PersonID='{0}' ;", sId);
             strSql.AppendFormat("delete from ce_erpuser where personid='{0}' ;", sId);
             strSql.AppendFormat("delete from ce_erpperson where id='{0}' ;", sId);
+            strSql.AppendFormat("delete from ce_erpuserinfo where id='{0}' ;", sId);
             return ExecuteNonQuery(strSql.ToString());
         }
 

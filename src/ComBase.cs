@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using NHibernate;
 using NHibernate.Criterion;
@@ -44,7 +45,7 @@ namespace IxteNix
 
         #region 获取实体的表名
 
-        private static readonly Dictionary<Type, string> _dicTable = new Dictionary<Type, string>();
+        private static readonly ConcurrentDictionary<Type, string> _dicTable = new ConcurrentDictionary<Type, string>();
         private static object dicTable_Flag = 1;
 
         /// <summary>
@@ -60,7 +61,7 @@ namespace IxteNix
                     if (!_dicTable.ContainsKey(atType))
                     {
                         ActiveRecordAttribute atr = GetAttribute<ActiveRecordAttribute>(atType);
-                        _dicTable.Add(atType, atr.Table);
+                        _dicTable.TryAdd(atType, atr.Table);
                     }
                 }
             }
@@ -86,11 +87,11 @@ namespace IxteNix
 
 
         /// <summary>
-        /// 获取视图名，将表名中的 X_、S_ 替换为 view_
+        /// 获取视图名，将表名开头的 X_、S_ 替换为 view_
         /// </summary>
         public static string GetViewName()
         {
-            return Regex.Replace(Regex.Replace(GetName(), "X_", "view_", RegexOptions.IgnoreCase), "S_", "view_", RegexOptions.IgnoreCase);
+            return Regex.Replace(Regex.Replace(GetName(), "^X_", "view_", RegexOptions.IgnoreCase), "^S_", "view_", RegexOptions.IgnoreCase);
         }
         /// <summary>
         /// 获取数据库的表名，通过ActiveRecord特性获取(硬编码)
@@ -105,7 +106,7 @@ namespace IxteNix
                     if (!_dicTable.ContainsKey(atType))
                     {
                         ActiveRecordAttribute atr = GetAttributeByView<ActiveRecordAttribute>(atType);
-                        _dicTable.Add(atType, atr.Table);
+                        _dicTable.TryAdd(atType, atr.Table);
                     }
                 }
             }

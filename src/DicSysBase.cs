@@ -153,7 +153,7 @@ namespace IxteNix
             StringBuilder sbSql = new StringBuilder();
             sbSql.AppendFormat("declare @oldid int;");
             sbSql.AppendFormat("select @oldid=parentid from {1} where id={0} ;", nodeId, table);
-            sbSql.AppendFormat("update {2} set path=REPLACE(Path,@oldid,'{0}') where path like  '%|'+(select Convert(varchar,id) from {2} where ID={1})+'%|' or ID={1} ;",parentId,nodeId, table);
+            sbSql.AppendFormat("update {2} set path=REPLACE(Path,'|'+Convert(varchar,@oldid)+'|','|{0}|') where path like  '%|'+(select Convert(varchar,id) from {2} where ID={1})+'|%' or ID={1} ;",parentId,nodeId, table);
             sbSql.AppendFormat("update {3} set parentid={0},sort={1} where id={2} ;", parentId, sort,nodeId, table);
             TransExecuteNonQuery(sbSql.ToString());
         }
@@ -236,6 +236,7 @@ namespace IxteNix
         public object GetEntity(object id)
         {
             DataTable _table = GetDataTable("ID=" + Convert.ToInt32(id).ToString());
+            if (_table.Rows.Count == 0) { return null; }
             ID = Convert.ToInt32(_table.Rows[0]["ID"]);
             Name = _table.Rows[0]["Name"].ToString();
             ParentID = Convert.ToInt32(_table.Rows[0]["ParentID"]);

@@ -185,7 +185,7 @@ namespace IxteNix
 
         public static SUser GetByWeixin(string unionid)
         {
-            return SUser.FindFirst(Expression.Sql("unionid=?", unionid, NHibernateUtil.String));
+            return SUser.FindFirst(Expression.Sql("unionid=? and unionid<>''", unionid, NHibernateUtil.String));
         }
 
         public static SUser Get(string uname,string pwd)
@@ -197,7 +197,7 @@ namespace IxteNix
 
         public static SUser GetByWeixinMiniOpenId(string uid,string opid)
         {
-            return SUser.FindFirst(Expression.Sql("unionid=? or miniopenid=?", new object[] { uid, opid }, new IType[] { NHibernateUtil.String, NHibernateUtil.String }));
+            return SUser.FindFirst(Expression.Sql("(unionid=? and unionid<>'') or miniopenid=?", new object[] { uid, opid }, new IType[] { NHibernateUtil.String, NHibernateUtil.String }));
         }
 
         public static SUser GetByWeixinMiniOpenId(string opid)

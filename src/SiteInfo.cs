@@ -125,7 +125,7 @@ namespace IxteNix
 
             // A 192.168. address, the IPv4 loopback address or the long form of the IPv6 loopback
             // address passes without any database lookup.
-            if (ip.IndexOf("192.168.") != -1 || "127.0.0.1" == ip || "0:0:0:0:0:0:0:1" == ip)
+            if (ip.StartsWith("192.168.") || "127.0.0.1" == ip || "0:0:0:0:0:0:0:1" == ip)
                 return true;
 
             string[] iparr = ip.Split('.');
@@ -135,8 +135,10 @@ namespace IxteNix
                 ip1 = iparr[0] + "." + iparr[1] + ".*.*";
             }
 
-            // This looks only at the list text and does not check open_ip_white_list.
-            if (GetSiteInfoByIp(ip1) != null)
+            // An address without a dot (IPv6) gives no range to look up; only a row whose flag is 1
+            // lets a listed range through.
+            SiteInfo info = ip1 == "" ? null : GetSiteInfoByIp(ip1);
+            if (info != null && info.open_ip_white_list == 1)
                 return true;
 
             return false;
@@ -144,10 +146,9 @@ namespace IxteNix
 
         public static SiteInfo GetSiteInfoByIp(string ip)
         {
-            // This is a substring match on the comma-separated list, so a stored entry that
-            // contains the pattern also matches.
+            // The pattern must be a whole entry of the comma-separated list.
             return FindOneAndCache(
-                Expression.Sql("ip_white_list like ?", "%" + ip + "%", NHibernateUtil.String)
+                Expression.Sql("','+ip_white_list+',' like ?", "%," + ip + ",%", NHibernateUtil.String)
                 );
         }
 
@@ -155,7 +156,7 @@ namespace IxteNix
         {
             StringBuilder strSql = new StringBuilder();
 
-            strSql.AppendFormat(
+            strSql.Append(
                 @"delete from SiteInfo where id='" + Convert.ToString(id).Replace("'", "''") + "'");
             ExecuteNonQuery(strSql.ToString());
         }

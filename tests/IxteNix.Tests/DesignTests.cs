@@ -50,6 +50,9 @@ namespace IxteNix.Tests
             Bill("B3", "", 9);
             CeErpDesignerBill.updateBill("B3", 7, "A-90x54mm-B-白卡纸");
             Assert.Equal(9, CeErpDesignerBill.GetByTid("B3").realPrice);
+            Bill("B4", "");
+            CeErpDesignerBill.updateBill("B4", 6, "A-B-90x54mm");
+            Assert.Equal(5 * 2 + 1 * 3, CeErpDesignerBill.GetByTid("B4").realPrice);
         }
 
         [Fact]

@@ -124,7 +124,7 @@ namespace IxteNix.Tests
         {
             var stored = new SiteInfo { id = "1", site_title = "ERP", web_domain = "erp.cn", ip_white_list = "", remark = "" };
             stored.Save();
-            new SiteInfo().Update(true, "61.10.*.*,22.33.*.*", "办公室");
+            new SiteInfo().Update(true, "61.10.*.*,22.33.*.*,", "办公室");
             SiteInfo info = new SiteInfo().GetSiteInfoById("1");
             Assert.Equal("ERP", info.site_title);
             Assert.Equal("erp.cn", info.web_domain);
@@ -132,11 +132,15 @@ namespace IxteNix.Tests
             Assert.Equal(1, info.open_ip_white_list);
             Assert.True(SiteInfo.isPassIp("61.10.4.5"));
             Assert.False(SiteInfo.isPassIp("61.11.4.5"));
+            Assert.False(SiteInfo.isPassIp("1.10.4.5"));
+            Assert.False(SiteInfo.isPassIp("61.192.168.5"));
+            Assert.False(SiteInfo.isPassIp("2001:db8::1"));
             Assert.Equal("1", SiteInfo.GetSiteInfoByIp("22.33.*.*").id);
             Assert.Null(SiteInfo.GetSiteInfoByIp("9.9.*.*"));
 
             new SiteInfo { id = "2", open_ip_white_list = 0, ip_white_list = "1.1.*.*" }.Save();
             Assert.Equal(new[] { "1" }, new SiteInfo().GetSiteInfos().Select(s => s.id));
+            Assert.False(SiteInfo.isPassIp("1.1.2.3"));
             info.site_title = "ERP2";
             info.Update();
             Assert.Equal("ERP2", new SiteInfo().GetSiteInfoById("1").site_title);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Castle.ActiveRecord;
 using IxteNix;
 using IxteNix.Enum;
 using Xunit;
@@ -32,6 +33,11 @@ namespace IxteNix.Tests
             Assert.Equal("view_User", ComBase<XUser>.GetViewName());
             Assert.Equal("view_User", ComBase<SUser>.GetViewName());
             Assert.Equal("CE_ErpTrade", ComBase<CeErpTrade>.GetViewName());
+            Assert.Equal("CE_Goods_Stock", ComBase<GoodsStock>.GetViewName());
         }
+
+        /// <summary>A caller's own entity whose table has "s_" inside its name.</summary>
+        [ActiveRecord("CE_Goods_Stock")]
+        private class GoodsStock : ComBase<GoodsStock> { }
     }
 }

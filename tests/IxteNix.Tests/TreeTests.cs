@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using IxteNix;
 using Xunit;
 
@@ -42,20 +43,32 @@ namespace IxteNix.Tests
             Assert.Equal(0, DicSysBase.GetIDByName("CE_ErpModular", "nobody's"));
         }
 
+        /// <summary>Stores filler root rows until the next node gets the id given.</summary>
+        private static void FillUpTo(int id)
+        {
+            int next = Convert.ToInt32(ComBase<CeErpModular>.ExecuteScalar("insert into CE_ErpModular(Name) values('移填'); select SCOPE_IDENTITY()")) + 1;
+            ComBase<CeErpModular>.ExecuteNonQuery(string.Concat(Enumerable.Repeat("insert into CE_ErpModular(Name) values('移填');", id - next)));
+        }
+
         [Fact]
         public void TransModularMovesANodeWithItsChildren()
         {
             var root = Node("移根", 0, "", 0);
             var from = Node("移A", root.ID, "|" + root.ID + "|", 0);
             var to = Node("移B", root.ID, "|" + root.ID + "|", 1);
+            FillUpTo(from.ID * 10);
             var node = Node("移N", from.ID, "|" + root.ID + "|" + from.ID + "|", 0);
             var child = Node("移C", node.ID, "|" + root.ID + "|" + from.ID + "|" + node.ID + "|", 0);
+            FillUpTo(node.ID * 10);
+            var sibling = Node("移S", from.ID, "|" + root.ID + "|" + from.ID + "|", 1);
+            var cousin = Node("移T", sibling.ID, "|" + root.ID + "|" + from.ID + "|" + sibling.ID + "|", 0);
             new CeErpModular().TransModular(node.ID, to.ID, 7, "CE_ErpModular");
             var moved = (CeErpModular)new CeErpModular().GetEntity(node.ID);
             Assert.Equal(to.ID, moved.ParentID);
             Assert.Equal(7, moved.Sort);
             Assert.Equal("|" + root.ID + "|" + to.ID + "|", moved.Path);
             Assert.Equal("|" + root.ID + "|" + to.ID + "|" + node.ID + "|", new CeErpModular().GetParentPath(child.ID));
+            Assert.Equal("|" + root.ID + "|" + from.ID + "|" + sibling.ID + "|", new CeErpModular().GetParentPath(cousin.ID));
         }
 
         [Fact]

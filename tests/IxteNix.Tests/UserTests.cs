@@ -52,6 +52,9 @@ namespace IxteNix.Tests
             Assert.Equal(user.ID, SUser.GetByWeixin("un03").ID);
             Assert.Equal(user.ID, SUser.GetByWeixinMiniOpenId("none", "mo03").ID);
             Assert.Equal(user.ID, SUser.GetByWeixinMiniOpenId("mo03").ID);
+            SUser.UserSave(new SUser { Mobile = "13833", miniopenid = "mo33" }, "1.1.1.1", "t33");
+            Assert.Null(SUser.GetByWeixinMiniOpenId("", "mo-unknown"));
+            Assert.Null(SUser.GetByWeixin(""));
             Assert.Equal(user.ID, SUser.GetUserByMobile("13903").ID);
             Assert.Equal(user.ID, SUser.GetUserBySomeCondition("", "03@m.cn", "").ID);
             Assert.Null(SUser.GetUserBySomeCondition("", "", ""));
@@ -174,14 +177,15 @@ namespace IxteNix.Tests
             Assert.Equal(0, CeErpUser.GetByLogin("P100", "pw").State);
             Assert.Equal(1, Convert.ToInt32(ComBase<CeErpUserInfo>.ExecuteScalar("select count(0) from ce_erpuser where personid=" + pid)));
 
-            Assert.Equal(1, CeErpUserInfo.Del(pid, "WRONG") );
+            Assert.Equal(0, CeErpUserInfo.Del(pid, "WRONG") );
             Assert.False(CeErpUserInfo.FindFirst(NHibernate.Criterion.Expression.Eq("ID", infoId)).isDel);
             CeErpUserInfo.Del(pid, "P100");
             Assert.True(CeErpUserInfo.FindFirst(NHibernate.Criterion.Expression.Eq("ID", infoId)).isDel);
 
             ComBase<CeErpUserInfo>.ExecuteNonQuery("insert into ce_erppersonpost(PersonID) values(" + pid + ")");
-            Assert.Equal(3, CeErpUserInfo.RealDel(pid));
+            Assert.Equal(4, CeErpUserInfo.RealDel(pid));
             Assert.Null(CeErpUser.GetByLogin("P100", "pw"));
+            Assert.Null(CeErpUserInfo.FindFirst(NHibernate.Criterion.Expression.Eq("ID", infoId)));
         }
 
         [Fact]
